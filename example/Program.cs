@@ -7,10 +7,12 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using Vuforia;
 
 public static class Game
 {
     static Dictionary<string, (Button button, Action action)> taps = new Dictionary<string, (Button, Action)>();
+    static Dictionary<string, TrackableBehaviour> targets = new Dictionary<string, TrackableBehaviour>();
     static AudioManager audioManager;
 
     public static void Main()
@@ -52,12 +54,18 @@ public static class Game
                 float dx = Number(1) / 3, dy = Number(2) / 3;
                 Frame(Finger(TouchPhase.Began, 540, 960));
                 for (int i = 1; i <= 3; i++)
-                    Frame(Finger(i < 3 ? TouchPhase.Moved : TouchPhase.Ended, 540 + dx * i, 960 + dy * i, dx, dy));
+                    Frame(Finger(TouchPhase.Moved, 540 + dx * i, 960 + dy * i, dx, dy));
+                Frame(Finger(TouchPhase.Ended, 540 + dx * 3, 960 + dy * 3));
                 break;
             case "pinch":
                 float half = Number(1) / 2;
                 Frame(Finger(TouchPhase.Began, 440, 960), Finger(TouchPhase.Began, 640, 960));
-                Frame(Finger(TouchPhase.Ended, 440 - half, 960, -half), Finger(TouchPhase.Ended, 640 + half, 960, half));
+                Frame(Finger(TouchPhase.Moved, 440 - half, 960, -half), Finger(TouchPhase.Moved, 640 + half, 960, half));
+                Frame(Finger(TouchPhase.Ended, 440 - half, 960), Finger(TouchPhase.Ended, 640 + half, 960));
+                break;
+            case "see":
+            case "lose":
+                targets.GetValueOrDefault(words[1])?.Report(words[0] == "see" ? TrackableBehaviour.Status.TRACKED : TrackableBehaviour.Status.NO_POSE);
                 break;
             default:
                 if (taps.TryGetValue(words.FirstOrDefault() ?? "", out var tap) && tap.button.IsActive())
@@ -145,7 +153,13 @@ public static class Game
         freestyle.goToMenuButton = Tap("menu", Child("MenuButton", panel), window.GoBackToMainMenu);
         Tap("picture", Child("PictureButton", panel), window.TakePicture);
         freestyle.freestyleTutorialWindow = Child("Tutorial", canvas, typeof(HelpWindow)).GetComponent<HelpWindow>();
-        freestyle.freestyleTutorialWindow.mainMenuPanel = panel;
+        freestyle.freestyleTutorialWindow.mainMenuPanel = Child("TutorialHint", canvas);
         freestyle.freestyleTutorialWindow.helpPanel = Hidden(Child("TutorialPanel", canvas));
+        foreach (var tag in new[] { "Hearth", "LeftAeroPlane", "LeftAligment", "LeftDog", "RightDog" })
+        {
+            targets[tag] = new GameObject(tag + "Target", typeof(TrackableBehaviour), typeof(TrackableEventHandler)).GetComponent<TrackableBehaviour>();
+            targets[tag].GetComponent<TrackableEventHandler>().freestyleMode = freestyle;
+            Child(tag + "Model", targets[tag].gameObject, typeof(Animator)).tag = tag;
+        }
     }
 }
