@@ -59,9 +59,9 @@ public static class Game
                 break;
             case "pinch":
                 float half = Number(1) / 2;
-                Frame(Finger(TouchPhase.Began, 440, 960), Finger(TouchPhase.Began, 640, 960));
-                Frame(Finger(TouchPhase.Moved, 440 - half, 960, -half), Finger(TouchPhase.Moved, 640 + half, 960, half));
-                Frame(Finger(TouchPhase.Ended, 440 - half, 960), Finger(TouchPhase.Ended, 640 + half, 960));
+                Frame(Finger(TouchPhase.Began, 540, 160), Finger(TouchPhase.Began, 540, 1760));
+                Frame(Finger(TouchPhase.Moved, 540, 160 - half, 0, -half), Finger(TouchPhase.Moved, 540, 1760 + half, 0, half));
+                Frame(Finger(TouchPhase.Ended, 540, 160 - half), Finger(TouchPhase.Ended, 540, 1760 + half));
                 break;
             case "see":
             case "lose":
@@ -77,13 +77,13 @@ public static class Game
         Player.Frame();
     }
 
-    static void Frame(params Touch[] touches)
+    public static void Frame(params Touch[] touches)
     {
         Input.touches.AddRange(touches);
         Player.Frame();
     }
 
-    static Touch Finger(TouchPhase phase, float x, float y, float dx = 0, float dy = 0) =>
+    public static Touch Finger(TouchPhase phase, float x, float y, float dx = 0, float dy = 0) =>
         new Touch { phase = phase, position = new Vector2(x, y), deltaPosition = new Vector2(dx, dy) };
 
     static GameObject Child(string name, GameObject parent, params Type[] types)
@@ -106,12 +106,6 @@ public static class Game
         return taps[command].button;
     }
 
-    static GameObject Hidden(GameObject gameObject)
-    {
-        gameObject.SetActive(false);
-        return gameObject;
-    }
-
     static void MainMenuScene()
     {
         taps.Clear();
@@ -119,7 +113,8 @@ public static class Game
         var canvas = new GameObject("Canvas", typeof(Canvas), typeof(MainMenu), typeof(HelpWindow), typeof(ButtonHandler));
         var help = canvas.GetComponent<HelpWindow>();
         help.mainMenuPanel = Child("MenuPanel", canvas);
-        help.helpPanel = Hidden(Child("HelpPanel", canvas));
+        help.helpPanel = Child("HelpPanel", canvas);
+        help.helpPanel.SetActive(false);
         var menu = canvas.GetComponent<MainMenu>();
         menu.helpWindow = help;
         menu.animationTime = 0.5f;
@@ -141,7 +136,8 @@ public static class Game
         var canvas = new GameObject("Canvas", typeof(Canvas), typeof(AudioSource), typeof(ARWindow), typeof(FreestyleMode));
         canvas.GetComponent<AudioSource>().clip = new AudioClip { name = "shutter" };
         var window = canvas.GetComponent<ARWindow>();
-        window.snapCanvas = Hidden(new GameObject("SnapCanvas", typeof(Canvas)));
+        window.snapCanvas = new GameObject("SnapCanvas", typeof(Canvas));
+        window.snapCanvas.SetActive(false);
         var freestyle = canvas.GetComponent<FreestyleMode>();
         freestyle.mainCanvas = canvas;
         freestyle.freestyleContainer = new GameObject("Container");
@@ -154,7 +150,8 @@ public static class Game
         Tap("picture", Child("PictureButton", panel), window.TakePicture);
         freestyle.freestyleTutorialWindow = Child("Tutorial", canvas, typeof(HelpWindow)).GetComponent<HelpWindow>();
         freestyle.freestyleTutorialWindow.mainMenuPanel = Child("TutorialHint", canvas);
-        freestyle.freestyleTutorialWindow.helpPanel = Hidden(Child("TutorialPanel", canvas));
+        freestyle.freestyleTutorialWindow.helpPanel = Child("TutorialPanel", canvas);
+        freestyle.freestyleTutorialWindow.helpPanel.SetActive(false);
         foreach (var tag in new[] { "Hearth", "LeftAeroPlane", "LeftAligment", "LeftDog", "RightDog" })
         {
             targets[tag] = new GameObject(tag + "Target", typeof(TrackableBehaviour), typeof(TrackableEventHandler)).GetComponent<TrackableBehaviour>();
