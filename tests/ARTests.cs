@@ -1,3 +1,7 @@
+using System;
+using System.Buffers.Binary;
+using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -5,10 +9,16 @@ public class ARTests : Play
 {
     readonly FreestyleMode freestyle;
 
-    public ARTests()
+    public ARTests() => freestyle = EnterARScene();
+
+    [Fact]
+    public void StartSetsTheInstanceLogsTheTimeAndHidesTheFreestyleButtons()
     {
-        Run("letsgo", "wait 40");
-        freestyle = GameObject.Find("Canvas").GetComponent<FreestyleMode>();
+        Assert.Same(freestyle.GetComponent<ARWindow>(), ARWindow.instance);
+        Assert.Matches(@"\d{4}-\d\d-\d\d_\d\d:\d\d:\d\d", output.ToString());
+        Assert.False(freestyle.goFreestyleModeButton.IsActive());
+        Assert.False(freestyle.exitFreestyleModeButton.IsActive());
+        Assert.False(freestyle.resetObjectPositionButton.IsActive());
     }
 
     [Fact]
@@ -21,5 +31,29 @@ public class ARTests : Play
         Run("lose LeftDog");
         Assert.False(freestyle.goFreestyleModeButton.IsActive());
         Assert.True(freestyle.catchFocus.activeSelf);
+    }
+
+    [Fact]
+    public void APictureSwapsTheUIForSnapCanvasWhileAPngOfTheScreenIsSavedAndScanned()
+    {
+        var window = ARWindow.instance;
+        window.TakePicture();
+        Assert.False(window.GetComponent<Canvas>().enabled);
+        Assert.True(window.snapCanvas.activeSelf);
+        Player.Frame();
+        Assert.True(window.GetComponent<Canvas>().enabled);
+        Assert.False(window.snapCanvas.activeSelf);
+        Assert.Contains("Playing shutter", output.ToString());
+        string path = Regex.Match(output.ToString(), @"scanFile\((/storage/emulated/0/Pictures/YourLiveTattoos/Screenshot[\d_-]+\.png)\)").Groups[1].Value;
+        var png = File.ReadAllBytes(path);
+        Assert.Equal(Screen.width, BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(16)));
+        Assert.Equal(Screen.height, BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(20)));
+    }
+
+    [Fact]
+    public void TheMenuButtonLoadsTheMainMenu()
+    {
+        Run("menu");
+        Assert.NotNull(GameObject.Find("Canvas").GetComponent<MainMenu>());
     }
 }

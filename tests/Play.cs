@@ -1,10 +1,11 @@
 using System;
 using System.IO;
+using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each test is a new run from the example's start, with what it prints kept.</summary>
+// Each test is a new run from the example's start, with what it prints kept.
 public abstract class Play
 {
     protected readonly StringWriter output = new StringWriter();
@@ -21,4 +22,12 @@ public abstract class Play
         foreach (var command in commands)
             Game.Run(command);
     }
+
+    protected FreestyleMode EnterARScene()
+    {
+        Run("letsgo", "wait 40");
+        return GameObject.Find("Canvas").GetComponent<FreestyleMode>();
+    }
+
+    protected static Vector3 CameraPosition => Camera.main.transform.position;
 }
