@@ -78,7 +78,6 @@ public class Component : Object
 {
     public GameObject gameObject;
     public Transform transform => gameObject.transform;
-    public string tag => gameObject.tag;
     public T GetComponent<T>() => gameObject.GetComponent<T>();
 }
 
