@@ -36,7 +36,7 @@ public class ARWindow : MonoBehaviour {
     {
          arWindowAudioSource.Play();
         // Swaps this UI for snapCanvas before the capture; RefreshGalleryApp swaps it back once
-        // the file is written.
+        // the file is written, TakeScreenshot if saving fails.
         ToogleCanvas(false);
         StartCoroutine(TakeScreenshot("/storage/emulated/0/Pictures/"));
     }
@@ -55,19 +55,28 @@ public class ARWindow : MonoBehaviour {
         byte[] bytes = tex.EncodeToPNG();
         // Only the encoded PNG bytes are needed from here on.
         Destroy(tex);
-        if (!Directory.Exists(screen_path + "YourLiveTattoos"))    {
-            Directory.CreateDirectory(screen_path + "YourLiveTattoos");
+        try
+        {
+            if (!Directory.Exists(screen_path + "YourLiveTattoos"))    {
+                Directory.CreateDirectory(screen_path + "YourLiveTattoos");
+            }
+            System.DateTime theTime = System.DateTime.Now;
+            // The time uses hyphens so the file name holds no colons; a second capture within the same
+            // second overwrites the first file.
+            string datetime = theTime.ToString("yyyy-MM-dd_HH-mm-ss");
+            string imageName = "Screenshot" + datetime;
+            string finalfile = screen_path + "YourLiveTattoos/" + imageName + ".png";
+            File.WriteAllBytes(finalfile, bytes);
+            Debug.Log("Screenshot (" + screen_path + "YourLiveTattoos/" + imageName + ".png) saved!");
+            // Asks Android's media scanner to index the new file so the gallery lists it.
+            RefreshGalleryApp(finalfile);
         }
-        System.DateTime theTime = System.DateTime.Now;
-        // The time uses hyphens so the file name holds no colons; a second capture within the same
-        // second overwrites the first file.
-        string datetime = theTime.ToString("yyyy-MM-dd_HH-mm-ss");
-        string imageName = "Screenshot" + datetime;
-        string finalfile = screen_path + "YourLiveTattoos/" + imageName + ".png";
-        File.WriteAllBytes(finalfile, bytes);
-        Debug.Log("Screenshot (" + screen_path + "YourLiveTattoos/" + imageName + ".png) saved!");
-        // Asks Android's media scanner to index the new file so the gallery lists it.
-        RefreshGalleryApp(finalfile);
+        catch (System.Exception e)
+        {
+            // Brings the main UI back, as RefreshGalleryApp does once the file is written.
+            Debug.Log("Screenshot failed: " + e.Message);
+            ToogleCanvas(true);
+        }
         
     }
     private void RefreshGalleryApp(string path)

@@ -51,6 +51,27 @@ public class ARTests : Play
     }
 
     [Fact]
+    public void APictureThatCannotBeSavedStillBringsTheUIBack()
+    {
+        const string folder = "/storage/emulated/0/Pictures/YourLiveTattoos";
+        Directory.CreateDirectory(folder);
+        Directory.Move(folder, folder + ".kept");
+        File.WriteAllText(folder, "");
+        try
+        {
+            Run("picture");
+            Assert.True(ARWindow.instance.GetComponent<Canvas>().enabled);
+            Assert.False(ARWindow.instance.snapCanvas.activeSelf);
+            Assert.Contains("Screenshot failed", output.ToString());
+        }
+        finally
+        {
+            File.Delete(folder);
+            Directory.Move(folder + ".kept", folder);
+        }
+    }
+
+    [Fact]
     public void TheMenuButtonLoadsTheMainMenu()
     {
         Run("menu");
