@@ -30,8 +30,10 @@ public class RotateObject : MonoBehaviour
     void Update()
     {
 
-        // Touches over UI, or while a UI element is selected, leave the view alone.
-        if (EventSystem.current.IsPointerOverGameObject() || EventSystem.current.currentSelectedGameObject != null)
+        // Touches over UI, or while a UI element is selected, leave the view alone. A touch is
+        // checked by its finger id: with none, the check looks at the mouse only.
+        int pointerId = Input.touchCount > 0 ? Input.GetTouch(0).fingerId : -1;
+        if (EventSystem.current.IsPointerOverGameObject(pointerId) || EventSystem.current.currentSelectedGameObject != null)
         {
             return;
         }

@@ -148,6 +148,7 @@ public enum TouchPhase { Began, Moved, Ended }
 
 public struct Touch
 {
+    public int fingerId;
     public Vector2 position, deltaPosition;
     public TouchPhase phase;
 }

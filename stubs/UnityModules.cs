@@ -50,6 +50,6 @@ namespace UnityEngine.EventSystems
         public static EventSystem current;
         public GameObject currentSelectedGameObject;
         public EventSystem() => current = this;
-        public bool IsPointerOverGameObject() => false;
+        public bool IsPointerOverGameObject(int pointerId) => false;
     }
 }
