@@ -61,9 +61,9 @@ public class ARWindow : MonoBehaviour {
                 Directory.CreateDirectory(screen_path + "YourLiveTattoos");
             }
             System.DateTime theTime = System.DateTime.Now;
-            // The time uses hyphens so the file name holds no colons; a second capture within the same
-            // second overwrites the first file.
-            string datetime = theTime.ToString("yyyy-MM-dd_HH-mm-ss");
+            // The time uses hyphens so the file name holds no colons, and milliseconds so a second
+            // capture within the same second gets its own file.
+            string datetime = theTime.ToString("yyyy-MM-dd_HH-mm-ss-fff");
             string imageName = "Screenshot" + datetime;
             string finalfile = screen_path + "YourLiveTattoos/" + imageName + ".png";
             File.WriteAllBytes(finalfile, bytes);

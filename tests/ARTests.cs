@@ -48,6 +48,9 @@ public class ARTests : Play
         var png = File.ReadAllBytes(path);
         Assert.Equal(Screen.width, BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(16)));
         Assert.Equal(Screen.height, BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(20)));
+        Run("picture", "picture");
+        var scans = Regex.Matches(output.ToString(), @"scanFile\(.+\)");
+        Assert.NotEqual(scans[1].Value, scans[2].Value);
     }
 
     [Fact]
