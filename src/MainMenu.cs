@@ -25,8 +25,6 @@ public class MainMenu : MonoBehaviour {
     }
     public void LetsGoButton()
     {
-        Vector2 letsGoButtonPos = letsGoButton.anchoredPosition;
-        Vector2 loadingTextPos = loadingText.anchoredPosition;
         HideLetsGoButton();
         
         ShowLoadingText();
