@@ -22,8 +22,7 @@ public class ARWindow : MonoBehaviour {
 	void Start () {
         instance = this;
         arWindowAudioSource = GetComponent<AudioSource>();
-        System.DateTime currentTime = System.DateTime.Now;
-        string datetime = currentTime.ToString("yyyy-MM-dd_HH:mm:ss");
+        string datetime = System.DateTime.Now.ToString("yyyy-MM-dd_HH:mm:ss");
         Debug.Log(datetime);
     }
 
@@ -60,10 +59,9 @@ public class ARWindow : MonoBehaviour {
             if (!Directory.Exists(screen_path + "YourLiveTattoos"))    {
                 Directory.CreateDirectory(screen_path + "YourLiveTattoos");
             }
-            System.DateTime theTime = System.DateTime.Now;
             // The time uses hyphens so the file name holds no colons, and milliseconds so a second
             // capture within the same second gets its own file.
-            string datetime = theTime.ToString("yyyy-MM-dd_HH-mm-ss-fff");
+            string datetime = System.DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss-fff");
             string imageName = "Screenshot" + datetime;
             string finalfile = screen_path + "YourLiveTattoos/" + imageName + ".png";
             File.WriteAllBytes(finalfile, bytes);
